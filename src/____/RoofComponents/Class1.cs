@@ -1,0 +1,6 @@
+using Autodesk.Revit.DB;
+
+namespace RoofComponents
+{
+    public enum LayoutType { AlongWall, Free }
+}
