@@ -63,7 +63,7 @@ namespace RoofComponents
 							}
 							famDoc = doc.EditFamily(family);
 
-							if (form.layoutType == LayoutType.Attach)
+							if (form.layoutType == LayoutType.AlongWall)
 							{
 								CreateFamilyInstance(symbol, component);
 							}
