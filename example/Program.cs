@@ -1,7 +1,6 @@
 // Does Revit's part for RoofComponents: makes the stand-in application with a small model, starts the
 // add-in's command as Revit does, then prints every element of the model.
 using System;
-using System.Linq;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;

@@ -440,10 +440,10 @@ namespace RoofComponents
 								line = Line.CreateBound(pt2, pt1);
 							}
 							doc.Create.NewFamilyInstance(refer, line, fSymbol);
-							transaction.Commit();
 						}
 					}
 				}
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
