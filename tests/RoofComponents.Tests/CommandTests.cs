@@ -60,4 +60,22 @@ public class CommandTests : ShippedData
 		Assert.Contains("<参数>150</参数>", System.IO.File.ReadAllText(Cache));
 		Assert.Equal("150", shown);
 	}
+
+	[Fact]
+	public void AsksForAComponentWhenNoneIsSelected()
+	{
+		Result result = User.Run(Program.MakeModel(), "", out User user, form =>
+		{
+			User.Find<ListView>(form, "lvwComponents").SelectedItems.Clear();
+			form.BeginInvoke(new System.Action(() =>
+			{
+				User.Find<Button>(form, "btnOk").PerformClick();
+				form.Close();
+			}));
+		});
+
+		Assert.Equal(Result.Succeeded, result);
+		Assert.Equal(1, user.Dialogs);
+		Assert.Equal(new[] { "必须选择悬挂构件!" }, user.Messages);
+	}
 }
