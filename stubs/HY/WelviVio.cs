@@ -14,7 +14,7 @@ namespace WelviVio
 	public static class Resource
 	{
 		// A blank placeholder for the product's icon.
-		public static Icon WelviVioIcon => Icon.FromHandle(new Bitmap(32, 32).GetHicon());
+		public static Icon WelviVioIcon { get; } = Icon.FromHandle(new Bitmap(32, 32).GetHicon());
 	}
 
 	public static class WinDPIManager

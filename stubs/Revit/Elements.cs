@@ -169,7 +169,7 @@ namespace Autodesk.Revit.DB
 		public ViewType ViewType { get; }
 		public Level GenLevel { get; }
 		public bool CanBePrinted => true;
-		public XYZ RightDirection { get; set; } = XYZ.BasisX;
+		public XYZ RightDirection { get; } = XYZ.BasisX;
 	}
 
 	// A straight wall: a box around its location line, from its base level up to its height.

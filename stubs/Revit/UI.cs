@@ -67,13 +67,7 @@ namespace Autodesk.Revit.UI
 	// Revit's preview of a view; the stand-in draws nothing.
 	public class PreviewControl : System.Windows.UIElement, IDisposable
 	{
-		public PreviewControl(Document document, ElementId viewId)
-		{
-			Document = document;
-			ViewId = viewId;
-		}
-		public Document Document { get; }
-		public ElementId ViewId { get; }
+		public PreviewControl(Document document, ElementId viewId) { }
 		public void Dispose() { }
 	}
 }
