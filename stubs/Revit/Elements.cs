@@ -2,7 +2,6 @@
 // boxes, families carry the parameters of their stand-in family file. The host builds a model with the
 // public constructors; the add-in's own changes go through Document.Create and need a transaction.
 using System.Collections.Generic;
-using Autodesk.Revit.DB.Architecture;
 
 namespace Autodesk.Revit.DB
 {
