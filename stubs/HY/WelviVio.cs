@@ -123,6 +123,6 @@ namespace WelviVio.Revit
 	{
 		public static Parameter GetParameter(this Element element, string name) => element.LookupParameter(name);
 		public static XYZ FaceNormal(this PlanarFace face) => face.FaceNormal;
-		public static bool IsParallelTo(this XYZ a, XYZ b) => a.Normalize().CrossProduct(b.Normalize()).GetLength() < 1e-9;
+		public static bool IsParallelTo(this XYZ a, XYZ b) => HYRGeometry.Geometry.IsParallel(a, b);
 	}
 }

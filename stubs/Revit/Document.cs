@@ -136,7 +136,9 @@ namespace Autodesk.Revit.DB
 		protected TransactionBase(Document document) { this.document = document; }
 		public bool HasStarted() => mark >= 0;
 		protected void Begin() { mark = document.Count; }
-		protected void End(bool keep)
+		public void Commit() => Finish(true);
+		public void RollBack() => Finish(false);
+		protected virtual void Finish(bool keep)
 		{
 			if (mark < 0)
 				throw new InvalidOperationException("The transaction has not been started.");
@@ -144,9 +146,6 @@ namespace Autodesk.Revit.DB
 				document.RemoveSince(mark);
 			mark = -1;
 		}
-		public void Commit() => Finish(true);
-		public void RollBack() => Finish(false);
-		protected virtual void Finish(bool keep) => End(keep);
 	}
 
 	public class Transaction : TransactionBase
@@ -161,7 +160,7 @@ namespace Autodesk.Revit.DB
 		}
 		protected override void Finish(bool keep)
 		{
-			End(keep);
+			base.Finish(keep);
 			document.OpenTransaction = null;
 		}
 	}
