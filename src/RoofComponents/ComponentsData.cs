@@ -106,8 +106,8 @@ namespace RoofComponents
         {
             if (elem.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Walls)
             {
-                Curve loca1 = ((elem as Wall).Location as LocationCurve).Curve;
-                if (loca1 is Arc)
+                Curve loca1 = ((elem as Wall)?.Location as LocationCurve)?.Curve;
+                if (!(loca1 is Line))
                 {
                     return false;
                 }

@@ -72,6 +72,7 @@ namespace RoofComponents
 								FreeCreateRoofComponents(component);
 							}
 							transactionGroup.Commit();
+							famDoc.Close(false);
 							isShow = true;
 						}
 						else
@@ -178,7 +179,7 @@ namespace RoofComponents
 				
 				XYZ end2_second = Geometry.CalculateFootPoint(wallSecondLine, wallFirstLine.GetEndPoint(1));
 				HYLine wallSecondLine2D2 = new HYLine(wallSecondLine);
-				bool isOn_4 = wallFirstLine2D2.IsPointOnLine(end2_second);
+				bool isOn_4 = wallSecondLine2D2.IsPointOnLine(end2_second);
 				
 				if (!isOn_1 && !isOn_2 && !isOn_3 && !isOn_4)
 				{
@@ -224,7 +225,7 @@ namespace RoofComponents
 					}
 
 					XYZ rightXYZ = doc.ActiveView.RightDirection;
-					if (!createLine.Direction.Equals(rightXYZ))
+					if (!createLine.Direction.IsAlmostEqualTo(rightXYZ))
 					{
 						createLine = createLine.CreateReversed() as Line; //调整方向
 					}
@@ -269,6 +270,10 @@ namespace RoofComponents
 						par.Set(height);
 					}
 					transaction.Commit();
+				}
+				else
+				{
+					transaction.RollBack();
 				}
 			}
 			catch (Exception)
@@ -318,7 +323,7 @@ namespace RoofComponents
 		{
 			foreach (Solid solid in GetSolidsFromElement(uiapp, element))
 			{
-				foreach (PlanarFace face in solid.Faces)
+				foreach (PlanarFace face in solid.Faces.OfType<PlanarFace>())
 				{
 					if (face.FaceNormal.Normalize().Z > 0)
 					{
@@ -522,6 +527,7 @@ namespace RoofComponents
 					{
 						t.RollBack();
 					}
+					return;
 				}
 
 				double angle = 0;
@@ -610,7 +616,7 @@ namespace RoofComponents
 			foreach (var item in RoofUtility.GetElementFaces(doc, roof, doc.ActiveView))
 			{
 				PlanarFace planarFace_1 = item as PlanarFace;
-				if (planarFace_1.FaceNormal.IsParallelTo(planarFace.FaceNormal))
+				if (planarFace != null && planarFace_1 != null && planarFace_1.FaceNormal.IsParallelTo(planarFace.FaceNormal))
 				{
 					XYZ xYZ = planarFace.Origin;
 					XYZ xYZ2 = ProjectToPlane(planarFace_1.Origin, planarFace_1.FaceNormal, xYZ);
@@ -643,7 +649,7 @@ namespace RoofComponents
 			foreach (var reference in refs)
 			{
 				PlanarFace planarFace = roof.GetGeometryObjectFromReference(reference) as PlanarFace;
-				if (reference == null)
+				if (planarFace == null)
 				{
 					return null;
 				}

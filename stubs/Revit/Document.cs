@@ -105,7 +105,9 @@ namespace Autodesk.Revit.DB
 			return new Document(Application, symbol.GetOrderedParameters().Select(p => new FamilyParameter(p.Definition.Name, p.AsDouble())));
 		}
 
-		internal static Document OpenFamilyFile(ApplicationServices.Application application, string path) => new Document(application, ReadFamilyFile(path));
+		private string path;
+
+		internal static Document OpenFamilyFile(ApplicationServices.Application application, string path) => new Document(application, ReadFamilyFile(path)) { path = path };
 
 		private static IEnumerable<FamilyParameter> ReadFamilyFile(string path)
 		{
@@ -124,7 +126,11 @@ namespace Autodesk.Revit.DB
 			File.WriteAllLines(path, FamilyManager.Parameters.Select(p => p.Definition.Name + "=" + p.Value.ToString("R", CultureInfo.InvariantCulture)));
 		}
 
-		public bool Close() => true;
+		public bool Close(bool saveModified)
+		{
+			Application.OpenFiles.Remove(path);
+			return true;
+		}
 		public void Dispose() { }
 	}
 
@@ -287,6 +293,7 @@ namespace Autodesk.Revit.Creation
 
 namespace Autodesk.Revit.ApplicationServices
 {
+	using System.Collections.Generic;
 	using Autodesk.Revit.DB;
 
 	public class Application
@@ -294,6 +301,15 @@ namespace Autodesk.Revit.ApplicationServices
 		public string VersionNumber => "2020";
 		public Creation.Application Create { get; } = new Creation.Application();
 		public event EventHandler<FailuresProcessingEventArgs> FailuresProcessing;
-		public Document OpenDocumentFile(string path) => Document.OpenFamilyFile(this, path);
+		internal readonly HashSet<string> OpenFiles = new HashSet<string>();
+
+		// Refuses a file that is open already, as the dialog's preview expects (此族已被打开).
+		public Document OpenDocumentFile(string path)
+		{
+			Document document = Document.OpenFamilyFile(this, path);
+			if (!OpenFiles.Add(path))
+				throw new InvalidOperationException("The file is already open: " + path);
+			return document;
+		}
 	}
 }

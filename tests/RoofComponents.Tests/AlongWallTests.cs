@@ -78,6 +78,32 @@ public class AlongWallTests : ShippedData
 	}
 
 	[Fact]
+	public void RunsAnOuterGutterAlongTheViewsRightDirection()
+	{
+		Wall wall = new Wall(doc, "墙 D", Line.CreateBound(new XYZ(0, -1.5, 0), new XYZ(20, -1.5, 0)), 0.5, 10, (Level)Named("标高 1"));
+
+		Assert.Equal(Result.Succeeded, Draw("屋顶_外侧天沟", $"{Named("墙 A").Id}\n{wall.Id}\n", out _));
+
+		AssertLine(new XYZ(0, -0.25, 10), new XYZ(20, -0.25, 10), (Assert.Single(Placed("屋顶_外侧天沟左侧天沟")).Location as LocationCurve).Curve);
+	}
+
+	// An in-place wall: a family instance in the walls category.
+	private class InPlaceWall : FamilySymbol
+	{
+		public InPlaceWall(Element wall) : base(new Family(wall.Document, "内建墙"), "内建墙") { Category = wall.Category; }
+	}
+
+	[Fact]
+	public void PutsAnOuterGutterWithAnInPlaceWallInTheModel()
+	{
+		new FamilyInstance(new InPlaceWall(Named("墙 A")), new XYZ(10, -3, 0), XYZ.BasisX, null);
+
+		Assert.Equal(Result.Succeeded, Draw("屋顶_外侧天沟", $"{Named("墙 A").Id}\n{Named("墙 B").Id}\n", out _));
+
+		Assert.Single(Placed("屋顶_外侧天沟左侧天沟"));
+	}
+
+	[Fact]
 	public void RefusesAnOuterGutterForWallsMoreThan500mmApart()
 	{
 		Assert.Equal(Result.Succeeded, Draw("屋顶_外侧天沟", $"{Named("墙 A").Id}\n{Named("墙 C").Id}\n", out User user));

@@ -62,6 +62,23 @@ public class CommandTests : ShippedData
 	}
 
 	[Fact]
+	public void PreviewsAComponentChosenAgain()
+	{
+		object preview = null;
+		User.Run(Program.MakeModel(), "", out User user, form => form.BeginInvoke(new System.Action(() =>
+		{
+			User.Choose(form, "CategoryE");
+			User.Choose(form, "屋面落水口");
+			User.Find<Button>(form, "btnOpenFamily").PerformClick();
+			preview = User.Find<System.Windows.Forms.Integration.ElementHost>(form, "previewHost").Child;
+			form.Close();
+		})));
+
+		Assert.Empty(user.Messages);
+		Assert.IsType<PreviewControl>(preview);
+	}
+
+	[Fact]
 	public void AsksForAComponentWhenNoneIsSelected()
 	{
 		Result result = User.Run(Program.MakeModel(), "", out User user, form =>

@@ -69,4 +69,22 @@ public class FreePlacementTests : ShippedData
 		Assert.Equal(name + "#304.8#152.4#609.6", symbol.FamilyName);
 		Assert.Equal(2, symbol.LookupParameter("中庭型材高度").AsDouble(), 9);
 	}
+
+	[Fact]
+	public void SavesNoNewFamilyForAnEmptySizeAndMakesItOnceTheSizeIsTyped()
+	{
+		string name = "中庭型材-矩形喉口测试";
+		File.WriteAllLines(Path.Combine(Families, name + ".rfa"), new[] { "中庭型材宽度=0", "滑道高度=0" });
+		Document doc = Program.MakeModel();
+		RoofUtility.GetFamilySymbol(doc, name, out _);
+		var component = new RoofComponents.RoofComponents { Category = "中庭型材-矩形喉口", Name = "测试" };
+		FamilySymbol symbol = null;
+		void Make(string height) => RoofUtility.GetNewFamilySymbol(doc, name, name + "#304.8#" + height, component, new Dictionary<int, string> { { 1, "304.8" }, { 2, height } }, 0, 0, out symbol);
+
+		Assert.Throws<System.FormatException>(() => Make(""));
+		Assert.False(File.Exists(Path.Combine(Families, name + "#304.8#.rfa")));
+
+		Make("152.4");
+		Assert.Equal(0.5, symbol.LookupParameter("滑道高度").AsDouble(), 9);
+	}
 }

@@ -33,6 +33,7 @@ namespace RoofComponents
             }
             catch (Exception e)
             {
+                message = e.Message;
                 return Result.Failed;
             }
             finally

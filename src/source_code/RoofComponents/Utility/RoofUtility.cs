@@ -104,12 +104,18 @@ namespace RoofComponents
 					if (family != null)
 					{
 						Document document = doc.Application.OpenDocumentFile(text);
-						RoofUtility.SetRoofTypeParameter(document, roof, dicControlVal, dRoofThickness, dSlope);
-						SaveAsOptions options = new SaveAsOptions();
-						options.OverwriteExistingFile = true;
-						document.SaveAs(text2, options);
-						document.Close();
-						document.Dispose();
+						try
+						{
+							RoofUtility.SetRoofTypeParameter(document, roof, dicControlVal, dRoofThickness, dSlope);
+							SaveAsOptions options = new SaveAsOptions();
+							options.OverwriteExistingFile = true;
+							document.SaveAs(text2, options);
+						}
+						finally
+						{
+							document.Close(false);
+							document.Dispose();
+						}
 						LoadFamily(doc, strTargetFamilyName, out family);
 						familySymbol = HYRevitTools.GetFamilySymbol(strTargetFamilyName, doc, "");
 					}
@@ -437,10 +443,15 @@ namespace RoofComponents
 					}
 					catch (Exception)
 					{
+						if (subTransaction.HasStarted())
+						{
+							subTransaction.RollBack();
+						}
 						if (transaction.HasStarted())
 						{
 							transaction.RollBack();
 						}
+						throw;
 					}
 				}
 			}

@@ -153,6 +153,8 @@ namespace RoofComponents
                 _xmlHelper.SaveXml("");
 
             }
+            ShowPreview(null);
+            openDoc.ForEach(d => d.Close(false));
 
         }
 
@@ -582,7 +584,10 @@ namespace RoofComponents
                 string imagePath = Path.Combine(new[] { Product.FamilyImageLocation, "悬挂构件", roof[i].Type, roof[i].Category, roof[i].Category + nameStr + ".png" });
                 if (File.Exists(imagePath))
                 {
-                    vs = Image.FromFile(imagePath, true);
+                    using (Image image = Image.FromFile(imagePath, true))
+                    {
+                        vs = new Bitmap(image);
+                    }
                 }
                 if (vs != null)
                 {
@@ -640,8 +645,10 @@ namespace RoofComponents
 
         private void OpenDoc(string path)
         {
+            ShowPreview(null);
+            openDoc.ForEach(d => d.Close(false));
+            openDoc.Clear();
             Document document = ReadFamily(path);
-            openDoc.Add(_doc);
             ShowPreview(document);
         }
 
@@ -670,6 +677,7 @@ namespace RoofComponents
                 {
                     control.Dispose();
                     control = null;
+                    this.previewHost.Child = null;
                 }
                 return;
             }
@@ -720,6 +728,7 @@ namespace RoofComponents
                 {
                     control.Dispose();
                     control = null;
+                    this.previewHost.Child = null;
                 }
                 return;
             }
