@@ -21,8 +21,8 @@ namespace RoofComponents
     {
 		private UIApplication uiapp;
 		private UIDocument uidoc;
-		private Autodesk.Revit.DB.Document doc;
-		private Autodesk.Revit.DB.Document famDoc;
+		private Document doc;
+		private Document famDoc;
 		private RoofComponents currentFamilyPar;
 		private Dictionary<int, string> dicFormPar;
 		public RoofComponentsManage(ExternalCommandData cmdData)
@@ -32,7 +32,7 @@ namespace RoofComponents
 			doc = uidoc.Document;
 		}
 
-		public Autodesk.Revit.UI.Result Execute()
+		public Result Execute()
         {
             try
             {
@@ -46,7 +46,7 @@ namespace RoofComponents
                     {
 						if (form.DialogResult == DialogResult.OK)
 						{
-							Autodesk.Revit.DB.Family family = null;
+							Family family = null;
 							RoofComponents component = form.CurrentComponent;
 							currentFamilyPar = component;
 							dicFormPar = form.dicFormVal;
@@ -139,15 +139,15 @@ namespace RoofComponents
 				Wall wall_second = doc.GetElement(reference_2) as Wall;
 
 				Line wallSecondLine = (wall_second.Location as LocationCurve).Curve as Line;
-				Autodesk.Revit.DB.Element e1 = GetRoof(wall_first);
-				Autodesk.Revit.DB.Element e2 = GetRoof(wall_second);
+				Element roof1 = GetRoof(wall_first);
+				Element roof2 = GetRoof(wall_second);
 
-				if (e1 == null || e2 == null)
+				if (roof1 == null || roof2 == null)
 				{
 					HYMessageBox.Show("所选墙体上存在内容,请选择正确墙体！");
 					return;
 				}
-				if (!e1.Id.Equals(e2.Id))
+				if (!roof1.Id.Equals(roof2.Id))
 				{
 					HYMessageBox.Show("所选墙体必须属于同一屋顶，请重新选择");
 					return;
@@ -212,8 +212,8 @@ namespace RoofComponents
 							createLine = createLine_1;
 						}
 					}
-					Autodesk.Revit.DB.XYZ xYZ;
-					double dis = formatLength(createLine_1, createLine_2, out xYZ); //计算偏移量
+					XYZ offsetDirection;
+					double dis = formatLength(createLine_1, createLine_2, out offsetDirection); //计算偏移量
 					if (AssistFunc.feetToMM(dis) > 500) //当偏移量大于50cm时提示
 					{
 						HYMessageBox.Show("两道墙体距离大于50cm,取消创建天沟!");
@@ -229,7 +229,7 @@ namespace RoofComponents
 					{
 						createLine = createLine.CreateReversed() as Line; //调整方向
 					}
-					PlanarFace roofFace = GetTopFace(e1);
+					PlanarFace roofFace = GetTopFace(roof1);
 					Parameter par = null;
 					FamilyInstance fam1 = null;
 					try
@@ -240,7 +240,7 @@ namespace RoofComponents
 					{
 						fam1 = doc.Create.NewFamilyInstance(planarFace1.Reference, createLine, fSymbol);
 						double width = 0;
-						par = e1.GetParameter("宽度");
+						par = roof1.GetParameter("宽度");
 						if (par != null)
 						{
 							width = par.AsDouble();
@@ -259,7 +259,7 @@ namespace RoofComponents
 					}
 
 					double height = 0;
-					par = e1.GetParameter("厚度");
+					par = roof1.GetParameter("厚度");
 					if (par != null)
 					{
 						height = par.AsDouble();
@@ -334,7 +334,7 @@ namespace RoofComponents
 			return null;
 		}
 
-		private List<Solid> GetSolidsFromElement(Autodesk.Revit.UI.UIApplication ui, Element e)
+		private List<Solid> GetSolidsFromElement(UIApplication ui, Element e)
 		{
 			Options options = ui.Application.Create.NewGeometryOptions();
 			options.DetailLevel = ViewDetailLevel.Fine;
@@ -358,10 +358,10 @@ namespace RoofComponents
 			IEnumerator<GeometryObject> enumerator = geometryElement.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				GeometryObject current3 = enumerator.Current;
-				if (!(current3.GetType() != typeof(Solid)))
+				GeometryObject geometryObject = enumerator.Current;
+				if (geometryObject.GetType() == typeof(Solid))
 				{
-					Solid solid = current3 as Solid;
+					Solid solid = geometryObject as Solid;
 					if (null != solid && !Geometry.LessThan(solid.Volume, 0.001))
 					{
 						list.Add(solid);
@@ -407,7 +407,7 @@ namespace RoofComponents
 						UV min = box.Min;
 						UV max = box.Max;
 						double uLength = max.U - min.U;
-						double vLength = (max.V - min.V) * 1.0;
+						double vLength = max.V - min.V;
 						UV uv1 = min + new UV(uLength * 0.2, vLength);
 						UV uv2 = min + new UV(uLength * 0.8, vLength);
 						XYZ pt1 = face.Evaluate(uv1);
@@ -465,8 +465,8 @@ namespace RoofComponents
 			List<Element> elements = new List<Element>();
 			BoundingBoxXYZ box = doc.GetElement(reference).get_BoundingBox(null);
 			BoundingBoxIntersectsFilter filter = new BoundingBoxIntersectsFilter(new Outline(box.Min, box.Max));
-			IList<Element> array_1 = new FilteredElementCollector(doc).OfCategory(BuiltInCategory.OST_GenericModel).WherePasses(filter).ToElements();
-			foreach (var element in array_1)
+			IList<Element> genericModels = new FilteredElementCollector(doc).OfCategory(BuiltInCategory.OST_GenericModel).WherePasses(filter).ToElements();
+			foreach (var element in genericModels)
 			{
 				elements.Add(element);
             }
@@ -486,13 +486,13 @@ namespace RoofComponents
 			{
 				Element wall = doc.GetElement(refer);
 
-				Autodesk.Revit.DB.Element e1 = GetRoof(wall);
-				if (e1 == null)
+				Element roof = GetRoof(wall);
+				if (roof == null)
 				{
 					HYMessageBox.Show("所选墙体上存在内容,请选择正确墙体！");
 					return;
 				}
-				PlanarFace sideFace = GetSideFaces(wall, e1);
+				PlanarFace sideFace = GetSideFaces(wall, roof);
 				if (sideFace == null)
 				{
 					return;
@@ -533,7 +533,7 @@ namespace RoofComponents
 				double angle = 0;
 				if (currentPar.Category == "（已弃用）Helipad_bottom")
 				{
-					PlanarFace topFace = GetRoofTopFace(wall, e1);
+					PlanarFace topFace = GetRoofTopFace(wall, roof);
 					if (topFace == null)
 					{
 						return;
@@ -542,7 +542,7 @@ namespace RoofComponents
 				}
 
 				double width = 0;
-				Parameter par = e1.GetParameter("宽度");
+				Parameter par = roof.GetParameter("宽度");
 				if (par != null)
 				{
 					width = par.AsDouble();
@@ -560,8 +560,8 @@ namespace RoofComponents
 				}
 				string directory = currentPar.Category + currentPar.Name;
 				string filePath = directory + parPath;
-				FamilySymbol fSymbol_1 = null;
-				RoofUtility.GetNewFamilySymbol(doc, directory, filePath, currentPar, dicFormPar, width, angle, out fSymbol_1);
+				FamilySymbol newSymbol = null;
+				RoofUtility.GetNewFamilySymbol(doc, directory, filePath, currentPar, dicFormPar, width, angle, out newSymbol);
 				GutterType newCurrentType = null;
 
 				Transaction t1 = new Transaction(doc, "Change GutterType");
@@ -582,13 +582,13 @@ namespace RoofComponents
 						gutter.GutterType = newType;
 						newCurrentType = newType;
 					}
-					if (fSymbol_1 != null)
+					if (newSymbol != null)
 					{
-						if (!fSymbol_1.IsActive)
+						if (!newSymbol.IsActive)
 						{
-							fSymbol_1.Activate();
+							newSymbol.Activate();
 						}
-						ChangePGutterTypePar(newCurrentType, fSymbol_1);
+						ChangePGutterTypePar(newCurrentType, newSymbol);
 					}
 					t1.Commit();
 				}
@@ -611,20 +611,20 @@ namespace RoofComponents
 			{
 				return face;
 			}
-			PlanarFace planarFace = wall.GetGeometryObjectFromReference(refs[0]) as PlanarFace;
+			PlanarFace wallFace = wall.GetGeometryObjectFromReference(refs[0]) as PlanarFace;
 			double dis = double.MaxValue;
 			foreach (var item in RoofUtility.GetElementFaces(doc, roof, doc.ActiveView))
 			{
-				PlanarFace planarFace_1 = item as PlanarFace;
-				if (planarFace != null && planarFace_1 != null && planarFace_1.FaceNormal.IsParallelTo(planarFace.FaceNormal))
+				PlanarFace roofFace = item as PlanarFace;
+				if (wallFace != null && roofFace != null && roofFace.FaceNormal.IsParallelTo(wallFace.FaceNormal))
 				{
-					XYZ xYZ = planarFace.Origin;
-					XYZ xYZ2 = ProjectToPlane(planarFace_1.Origin, planarFace_1.FaceNormal, xYZ);
-					double dis_1 = xYZ.DistanceTo(xYZ2);
+					XYZ origin = wallFace.Origin;
+					XYZ projection = ProjectToPlane(roofFace.Origin, roofFace.FaceNormal, origin);
+					double dis_1 = origin.DistanceTo(projection);
 					if (face == null || dis_1 < dis)
 					{
 						dis = dis_1;
-						face = planarFace_1;
+						face = roofFace;
 					}
 				}
 			}
@@ -668,11 +668,11 @@ namespace RoofComponents
 			XYZ pt_1 = line.GetEndPoint(0);
 			XYZ pt_2 = line.GetEndPoint(1);
 			double dis = double.MaxValue;
-			foreach (var item in face.EdgeLoops)
+			foreach (var loop in face.EdgeLoops)
 			{
-				foreach (Edge item_1 in item as EdgeArray)
+				foreach (Edge edge in loop as EdgeArray)
 				{
-					Line line2 = item_1.AsCurve() as Line;
+					Line line2 = edge.AsCurve() as Line;
 					if (line2 == null)
 					{
 						continue;
@@ -687,9 +687,9 @@ namespace RoofComponents
 					pt2 = new XYZ(pt2.X, pt2.Y, pt_1.Z);
 					XYZ footPoint = Geometry.CalculateFootPoint(pt_1, pt_2, pt1);
 					XYZ footPoint1 = Geometry.CalculateFootPoint(pt_1, pt_2, pt2);
-					XYZ xYZ = null;
-					XYZ xYZ2 = null;
-					Geometry.OverlapType overlapType = Geometry.IsOverlapOfTwoLine(pt_1, pt_2, footPoint, footPoint1, ref xYZ, ref xYZ2, true, 1E-09, 1E-09);
+					XYZ overlapStart = null;
+					XYZ overlapEnd = null;
+					Geometry.OverlapType overlapType = Geometry.IsOverlapOfTwoLine(pt_1, pt_2, footPoint, footPoint1, ref overlapStart, ref overlapEnd, true, 1E-09, 1E-09);
 					if (overlapType == Geometry.OverlapType.NoOverlap || overlapType == Geometry.OverlapType.Connect)
 					{
 						continue;
@@ -727,22 +727,22 @@ namespace RoofComponents
 			double dis = double.MaxValue;
 			double maxZ = double.MinValue;
 			Reference firstRef = null;
-			foreach (var item2 in face.EdgeLoops)
+			foreach (var loop in face.EdgeLoops)
 			{
-				foreach (Edge item_1 in item2 as EdgeArray)
+				foreach (Edge edge in loop as EdgeArray)
 				{
-					Curve curve2 = item_1.AsCurve();
+					Curve curve2 = edge.AsCurve();
 					XYZ pt_0 = curve2.GetEndPoint(0);
 					XYZ pt_1 = curve2.GetEndPoint(1);
 					if (Geometry.IsEqual(pt_0.Z, pt_1.Z))
 					{
 						curve2.MakeUnbound();
-						double dis_2 = curve2.Distance(new Autodesk.Revit.DB.XYZ(pt.X, pt.Y, pt_0.Z));
+						double dis_2 = curve2.Distance(new XYZ(pt.X, pt.Y, pt_0.Z));
 						if (Geometry.LessThan(dis_2, dis) || pt_0.Z > maxZ)
 						{
 							dis = dis_2;
 							maxZ = pt_0.Z;
-							firstRef = item_1.Reference;
+							firstRef = edge.Reference;
 							curve_Target = curve2;
 						}
 					}
@@ -796,7 +796,7 @@ namespace RoofComponents
 					}
 					Element element = doc.GetElement(pickRef);
 					doc.Regenerate();
-					FamilyInstance instance = doc.Create.NewFamilyInstance(pickPoint, fSymbol, element, level, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+					FamilyInstance instance = doc.Create.NewFamilyInstance(pickPoint, fSymbol, element, level, StructuralType.NonStructural);
 					SetFamilyPar(currentFamilyPar, instance);
 					transaction.Commit();
 				}
@@ -862,7 +862,7 @@ namespace RoofComponents
 		}
 
 		//族类型直接创建
-		private List<GutterType> GetGutterTypes(Autodesk.Revit.DB.Document document)
+		private List<GutterType> GetGutterTypes(Document document)
 		{
 			List<GutterType> gutterTypes = new List<GutterType>();
 			IList<Element> elements = new FilteredElementCollector(document).OfClass(typeof(GutterType)).ToElements();
