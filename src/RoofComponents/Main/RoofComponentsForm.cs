@@ -37,7 +37,7 @@ namespace RoofComponents
         //全局
         UIApplication _uiApp;
         Document _doc;
-        string xmlPath;
+        string componentsXmlPath;
         List<Document> openDoc = new List<Document>();
         //预览是否处于隐藏状态
         bool isPreviewHidden = true;
@@ -52,16 +52,16 @@ namespace RoofComponents
         List<RoofComponents> lstComponents = new List<RoofComponents>();
 
         XmlHelper _xmlHelper;
-        string xmlPath2;
+        string parametersXmlPath;
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="uiApp"></param>
         public RoofComponentsForm(UIApplication uiApp)
         {
-            xmlPath = WelviVio.LIB.Product.DataLocation + "WindowParams.xml";
+            componentsXmlPath = Product.DataLocation + "WindowParams.xml";
             _xmlHelper = new XmlHelper();
-            xmlPath2 = WelviVio.LIB.Product.DataLocation + "RoofComponents.xml";
+            parametersXmlPath = Product.DataLocation + "RoofComponents.xml";
 
             InitializeComponent();
 
@@ -134,8 +134,7 @@ namespace RoofComponents
         private void RoofComponentsForm_FormClosed(object sender, FormClosedEventArgs e)
         {
 
-            if (lvwComponents.SelectedItems.Count == 0) { }
-            else
+            if (lvwComponents.SelectedItems.Count > 0)
             {
 
                 RoofComponents roof = (RoofComponents)lvwComponents.SelectedItems[0].Tag;
@@ -186,13 +185,13 @@ namespace RoofComponents
             }
             if (this.isPreviewHidden)
             {
-                this.Size = new System.Drawing.Size(Convert.ToInt32(this.FORM_INIT_WIDTH + this.hYGroupBoxBlackSide2.Width + 10 * this.scale_X), Convert.ToInt32(this.Height));
+                this.Size = new System.Drawing.Size(Convert.ToInt32(this.FORM_INIT_WIDTH + this.hYGroupBoxBlackSide2.Width + 10 * this.scale_X), this.Height);
                 this.btnOpenFamily.Text = "<<隐藏预览";
                 isPreviewHidden = false;
             }
             else
             {
-                Size = new System.Drawing.Size(Convert.ToInt32(this.FORM_INIT_WIDTH), Convert.ToInt32(this.Height));
+                Size = new System.Drawing.Size(this.FORM_INIT_WIDTH, this.Height);
                 btnOpenFamily.Text = "显示预览>>";
                 isPreviewHidden = true;
             }
@@ -324,11 +323,8 @@ namespace RoofComponents
             if (this.lvwComponents.SelectedItems.Count > 0)
             {
                 RoofComponents roof = (RoofComponents)this.lvwComponents.SelectedItems[0].Tag;
-                _xmlHelper.LoadXml(xmlPath2, "参数列表");
-                List<XmlElement> lstEntity = _xmlHelper.GetElements().Where(e =>
-                {
-                    return e.Name == roof.Name;
-                }).ToList();
+                _xmlHelper.LoadXml(parametersXmlPath, "参数列表");
+                List<XmlElement> lstEntity = _xmlHelper.GetElements().Where(e => e.Name == roof.Name).ToList();
                 List<string> constraints = new List<string>();
                 foreach (var item in lstEntity)
                 {
@@ -382,7 +378,7 @@ namespace RoofComponents
             {
                 return;
             }
-            string hangType = ydm3TR99FChecked() ? "双悬挂" : "单悬挂";
+            string hangType = IsDoubleHangChecked() ? "双悬挂" : "单悬挂";
             string category = this.lstCategory.SelectedItem.ToString();
             string componentName = null;
             if (lvwComponents.SelectedItems.Count > 0)
@@ -509,7 +505,7 @@ namespace RoofComponents
                     this.lblParam5.Visible = true;
                     this.lblParam5.Text = "竖向搭接距离";
                     this.txtParam5.Visible = true;
-                    this.Size = new System.Drawing.Size(Convert.ToInt32(this.Width), Convert.ToInt32(FORM_INIT_HEIGHT + this.txtParam4.Height + 10 * scale_Y));
+                    this.Size = new System.Drawing.Size(this.Width, Convert.ToInt32(FORM_INIT_HEIGHT + this.txtParam4.Height + 10 * scale_Y));
                 }
                 else if (category == "CategoryK")
                 {
@@ -541,7 +537,7 @@ namespace RoofComponents
             }
         }
 
-        private bool ydm3TR99FChecked()
+        private bool IsDoubleHangChecked()
         {
             return this.rdoDouble.Checked;
         }
@@ -554,51 +550,51 @@ namespace RoofComponents
             {
                 return;
             }
-            string roofVal = this.lstCategory.SelectedItem.ToString();
-            if (roofVal == null)
+            string category = this.lstCategory.SelectedItem.ToString();
+            if (category == null)
             {
                 return;
             }
-            List<RoofComponents> roof = null;
+            List<RoofComponents> components = null;
             if (rdoDouble.Checked)
             {
-                roof = lstComponents.Where(r => r.Type == "双悬挂").Where(r => r.Category == roofVal).ToList();
+                components = lstComponents.Where(r => r.Type == "双悬挂").Where(r => r.Category == category).ToList();
             }
             else
             {
-                roof = lstComponents.Where(r => r.Type == "单悬挂").Where(r => r.Category == roofVal).ToList();
+                components = lstComponents.Where(r => r.Type == "单悬挂").Where(r => r.Category == category).ToList();
             }
 
             //遍历,如果有图片添加图片
-            for (int i = 0; i < roof.Count; i++)
+            for (int i = 0; i < components.Count; i++)
             {
                 if (!File.Exists(Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(_doc),
-                       "悬挂构件", roof[i].Category + roof[i].Name + ".rfa")))
+                       "悬挂构件", components[i].Category + components[i].Name + ".rfa")))
                 {
                     continue;
                 }
 
-                Image vs = null;
+                Image icon = null;
 
-                string nameStr = roof[i].Name;
-                string imagePath = Path.Combine(new[] { Product.FamilyImageLocation, "悬挂构件", roof[i].Type, roof[i].Category, roof[i].Category + nameStr + ".png" });
+                string nameStr = components[i].Name;
+                string imagePath = Path.Combine(new[] { Product.FamilyImageLocation, "悬挂构件", components[i].Type, components[i].Category, components[i].Category + nameStr + ".png" });
                 if (File.Exists(imagePath))
                 {
                     using (Image image = Image.FromFile(imagePath, true))
                     {
-                        vs = new Bitmap(image);
+                        icon = new Bitmap(image);
                     }
                 }
-                if (vs != null)
+                if (icon != null)
                 {
-                    imageList1.Images.Add(vs);//添加图片
+                    imageList1.Images.Add(icon);//添加图片
 
-                    var value = new ListViewItem();
+                    var item = new ListViewItem();
 
-                    value.ImageIndex = imageList1.Images.Count - 1;
-                    value.Text = nameStr;
-                    value.Tag = roof[i];
-                    this.lvwComponents.Items.Add(value);
+                    item.ImageIndex = imageList1.Images.Count - 1;
+                    item.Text = nameStr;
+                    item.Tag = components[i];
+                    this.lvwComponents.Items.Add(item);
                 }
 
             }
@@ -614,20 +610,20 @@ namespace RoofComponents
         /// </summary>
         List<RoofComponents> LoadRoofCom()
         {
-            List<RoofComponents> strings = new List<RoofComponents>();
+            List<RoofComponents> components = new List<RoofComponents>();
 
             XmlHelper helper = new XmlHelper();
-            helper.LoadXml(xmlPath, "参数列表");
+            helper.LoadXml(componentsXmlPath, "参数列表");
             foreach (XmlElement element in helper.GetElements())
             {
-                RoofComponents sig = new RoofComponents();
-                sig.Name = element.ChildNodes[0].InnerText;
-                sig.Category = element.ChildNodes[1].InnerText;
-                sig.Type = element.ChildNodes[2].InnerText;
-                sig.Way = element.ChildNodes[3].InnerText;
-                strings.Add(sig);
+                RoofComponents component = new RoofComponents();
+                component.Name = element.ChildNodes[0].InnerText;
+                component.Category = element.ChildNodes[1].InnerText;
+                component.Type = element.ChildNodes[2].InnerText;
+                component.Way = element.ChildNodes[3].InnerText;
+                components.Add(component);
             }
-            return strings;
+            return components;
         }
         /// <summary>
         /// 打开族文档
@@ -685,44 +681,38 @@ namespace RoofComponents
             FilteredElementCollector collector = new FilteredElementCollector(document);
             collector.OfClass(typeof(View));
 
-            IEnumerable<View> bbb = collector.Cast<Element>().Where((Element f) =>
-            {
-                return (f as View).CanBePrinted;
-            }).Select((Element f) =>
-            {
-                return f as View;
-            });
+            IEnumerable<View> views = collector.Cast<View>().Where(v => v.CanBePrinted);
 
-            View v2 = null;
-            foreach (var item in bbb)
+            View previewView = null;
+            foreach (var item in views)
             {
                 if (item.ViewType == ViewType.ThreeD && item.Name == "{三维}")
                 {
-                    v2 = item; break;
+                    previewView = item; break;
                 }
             }
-            if (v2 == null)
+            if (previewView == null)
             {
-                foreach (var item in bbb)
+                foreach (var item in views)
                 {
                     if (item.ViewType == ViewType.ThreeD)
                     {
-                        v2 = item; break;
+                        previewView = item; break;
                     }
                 }
             }
 
-            if (v2 == null)
+            if (previewView == null)
             {
-                foreach (var item in bbb)
+                foreach (var item in views)
                 {
                     if (item.ViewType == ViewType.FloorPlan)
                     {
-                        v2 = item; break;
+                        previewView = item; break;
                     }
                 }
             }
-            if (v2 == null)
+            if (previewView == null)
             {
                 if (control != null)
                 {
@@ -737,7 +727,7 @@ namespace RoofComponents
             {
                 control.Dispose();
             }
-            this.previewHost.Child = new PreviewControl(document, v2.Id);
+            this.previewHost.Child = new PreviewControl(document, previewView.Id);
 
 
         }
@@ -786,7 +776,7 @@ namespace RoofComponents
         private Dictionary<int, string> GetFormVal()
         {
 
-            Dictionary<int, string> r = new Dictionary<int, string>();
+            Dictionary<int, string> values = new Dictionary<int, string>();
             foreach (Control item in this.Controls)
             {
                 if (item is TextBox)
@@ -796,14 +786,14 @@ namespace RoofComponents
                     {
                         string name = t.Name;
                         name = name.Substring(name.Length - 1, 1);
-                        r.Add(Convert.ToInt32(name), t.Text);
+                        values.Add(Convert.ToInt32(name), t.Text);
                     }
 
                 }
 
             }
-            r = r.OrderBy(o => o.Key).ToDictionary(o => o.Key, p => p.Value);
-            return r;
+            values = values.OrderBy(o => o.Key).ToDictionary(o => o.Key, p => p.Value);
+            return values;
         }
 
         private void ClearTextBox()
@@ -844,10 +834,10 @@ namespace RoofComponents
             this.lstCategory.Items.Clear();
             this.lstComponents = LoadRoofCom();
 
-            string xmlDir = System.IO.Path.Combine(WelviVio.LIB.Product.FamilyLocation, WelviVio.Revit.RevitVersion.GetVersionNumber(_doc), "悬挂构件");
+            string familyDir = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(_doc), "悬挂构件");
 
             string imgeDir = Assist.AssistFunc.GetAppRootPath() + "\\RoofComponents\\ixrobex\\family_image\\悬挂构件";
-            if (!Directory.Exists(xmlDir))
+            if (!Directory.Exists(familyDir))
             {
                 return;
             }
@@ -862,7 +852,7 @@ namespace RoofComponents
                 lstComponents_Temp = this.lstComponents.Where(r => r.Type == "单悬挂").ToList();
                 imgeDir = Path.Combine(imgeDir, "单悬挂");
             }
-            List<string> fileNameList = Directory.GetFiles(xmlDir).ToList().Select(n => Path.GetFileNameWithoutExtension(n)).ToList();
+            List<string> fileNameList = Directory.GetFiles(familyDir).ToList().Select(n => Path.GetFileNameWithoutExtension(n)).ToList();
             //根据目录添加不同的类型
             foreach (var item in lstComponents_Temp)
             {
