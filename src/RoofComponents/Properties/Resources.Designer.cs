@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Resources;
-using System.Runtime.CompilerServices;
 
 namespace RoofComponents.Properties
 {
@@ -16,15 +15,13 @@ namespace RoofComponents.Properties
 
 		private static CultureInfo resourceCulture;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal Resources()
 		{
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
-		internal static ResourceManager ResourceStore
+		internal static ResourceManager ResourceManager
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (object.ReferenceEquals(resourceMan, null))
@@ -38,12 +35,10 @@ namespace RoofComponents.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static CultureInfo Culture
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return resourceCulture;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				resourceCulture = value;

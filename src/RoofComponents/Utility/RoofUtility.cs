@@ -9,13 +9,11 @@ using RoofComponents.Properties;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace RoofComponents
 {
 	public static class RoofUtility
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static FaceArray GetElementFaces(Document doc, Element e, View view)
 		{
 			FaceArray faceArray = new FaceArray();
@@ -49,7 +47,6 @@ namespace RoofComponents
 			return faceArray;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void GetInstanceFaces(object e, ref FaceArray f)
 		{
 			GeometryInstance geometryInstance = e as GeometryInstance;
@@ -61,16 +58,16 @@ namespace RoofComponents
 					list.Add(enumerator.Current);
 				}
 			}
-			double num = 0.0;
+			double maxVolume = 0.0;
 			Solid solid = null;
 			foreach (object obj in list)
 			{
 				if (obj is Solid)
 				{
 					Solid solid2 = obj as Solid;
-					if (solid2.Volume > num)
+					if (solid2.Volume > maxVolume)
 					{
-						num = solid2.Volume;
+						maxVolume = solid2.Volume;
 						solid = solid2;
 					}
 				}
@@ -84,32 +81,31 @@ namespace RoofComponents
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void GetNewFamilySymbol(Document doc, string strFamilyName, string strTargetFamilyName, RoofComponents roof, Dictionary<int, string> dicControlVal, double dRoofThickness, double dSlope, out FamilySymbol familySymbol)
 		{
-			string text = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), "BIMRoofs", strFamilyName + ".rfa");
-			string text2 = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), "BIMRoofs", strTargetFamilyName + ".rfa");
-			FamilySymbol familySymbol2 = FindFamilySymbol(doc, strTargetFamilyName, out var family);
-			if (family == null || familySymbol2 == null)
+			string templatePath = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), "BIMRoofs", strFamilyName + ".rfa");
+			string targetPath = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), "BIMRoofs", strTargetFamilyName + ".rfa");
+			FamilySymbol targetSymbol = FindFamilySymbol(doc, strTargetFamilyName, out var family);
+			if (family == null || targetSymbol == null)
 			{
-				if (!File.Exists(text2))
+				if (!File.Exists(targetPath))
 				{
-					if (!File.Exists(text))
+					if (!File.Exists(templatePath))
 					{
-						HYMessageBox.Show(Resources.ResourceStore.GetString("RFA_OfRoofsIsnOrChange", Resources.Culture));
+						HYMessageBox.Show(Resources.ResourceManager.GetString("RFA_OfRoofsIsnOrChange", Resources.Culture));
 						familySymbol = null;
 						return;
 					}
 					FindFamilySymbol(doc, strFamilyName, out family);
 					if (family != null)
 					{
-						Document document = doc.Application.OpenDocumentFile(text);
+						Document document = doc.Application.OpenDocumentFile(templatePath);
 						try
 						{
-							RoofUtility.SetRoofTypeParameter(document, roof, dicControlVal, dRoofThickness, dSlope);
+							SetRoofTypeParameter(document, roof, dicControlVal, dRoofThickness, dSlope);
 							SaveAsOptions options = new SaveAsOptions();
 							options.OverwriteExistingFile = true;
-							document.SaveAs(text2, options);
+							document.SaveAs(targetPath, options);
 						}
 						finally
 						{
@@ -137,8 +133,7 @@ namespace RoofComponents
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static void SetRoofTypeParameter(Document doc, RoofComponents s, Dictionary<int, string> dic, double dRoofThickness, double dSlope)
+		private static void SetRoofTypeParameter(Document doc, RoofComponents roof, Dictionary<int, string> dicControlVal, double dRoofThickness, double dSlope)
 		{
 			if (doc != null && doc.IsFamilyDocument)
 			{
@@ -152,30 +147,27 @@ namespace RoofComponents
 					subTransaction.Start();
 					try
 					{
-						switch (s.Category)
+						switch (roof.Category)
 						{
 						case "中庭型材-檐口斜滑道":
-							foreach (KeyValuePair<int, string> item in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
 								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材高度");
 									if (familyParameter != null)
 									{
-										if (s.Name.Contains("NAME_MARKER_A"))
+										if (roof.Name.Contains("NAME_MARKER_A"))
 										{
-											double value = AssistFunc.mmToFeet(Convert.ToDouble(item.Value) - 80.0);
-											familyManager.Set(familyParameter, value);
+											familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value) - 80.0));
 										}
-										else if (s.Name.Contains("NAME_MARKER_B"))
+										else if (roof.Name.Contains("NAME_MARKER_B"))
 										{
-											double value16 = AssistFunc.mmToFeet(Convert.ToDouble(item.Value) - 280.0);
-											familyManager.Set(familyParameter, value16);
+											familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value) - 280.0));
 										}
 										else
 										{
-											double value17 = AssistFunc.mmToFeet(Convert.ToDouble(item.Value));
-											familyManager.Set(familyParameter, value17);
+											familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 										}
 									}
 								}
@@ -187,37 +179,34 @@ namespace RoofComponents
 							}
 							break;
 						case "中庭型材-矩形喉口":
-							foreach (KeyValuePair<int, string> item2 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item2.Key.Equals(1))
+								if (item.Key.Equals(1))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材宽度");
 									if (familyParameter != null)
 									{
-										double value2 = AssistFunc.mmToFeet(Convert.ToDouble(item2.Value));
-										familyManager.Set(familyParameter, value2);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item2.Key.Equals(2))
+								else if (item.Key.Equals(2))
 								{
 									familyParameter = familyManager.get_Parameter("滑道高度");
 									if (familyParameter != null)
 									{
-										double value3 = AssistFunc.mmToFeet(Convert.ToDouble(item2.Value));
-										familyManager.Set(familyParameter, value3);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item2.Key.Equals(3))
+								else if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材高度");
 									if (familyParameter != null)
 									{
-										double value4 = AssistFunc.mmToFeet(Convert.ToDouble(item2.Value));
-										familyManager.Set(familyParameter, value4);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
-							if (s.Name.Contains("矩形口左转") || s.Name.Contains("矩形口右转") || s.Name.Contains("斜口转"))
+							if (roof.Name.Contains("矩形口左转") || roof.Name.Contains("矩形口右转") || roof.Name.Contains("斜口转"))
 							{
 								familyParameter = familyManager.get_Parameter("屋面厚度");
 								if (familyParameter != null && !Geometry.IsEqual(dRoofThickness, 0.0))
@@ -227,107 +216,98 @@ namespace RoofComponents
 							}
 							break;
 						case "主体型材-平村心檐口滑道":
-							foreach (KeyValuePair<int, string> item4 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item4.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材高度");
 									if (familyParameter != null)
 									{
-										double value6 = AssistFunc.mmToFeet(Convert.ToDouble(item4.Value));
-										familyManager.Set(familyParameter, value6);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
 							break;
 						case "主体型材-斜村心檐口滑道":
-							foreach (KeyValuePair<int, string> item5 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item5.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材宽度");
 									if (familyParameter != null)
 									{
-										double num3 = AssistFunc.mmToFeet(Convert.ToDouble(item5.Value));
-										familyManager.Set(familyParameter, num3);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
 							break;
 						case "主体型材-平村心檐口滑道-楔形":
-							foreach (KeyValuePair<int, string> item6 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item6.Key.Equals(1))
+								if (item.Key.Equals(1))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材高度");
 									if (familyParameter != null)
 									{
-										double value7 = AssistFunc.mmToFeet(Convert.ToDouble(item6.Value));
-										familyManager.Set(familyParameter, value7);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item6.Key.Equals(2))
+								else if (item.Key.Equals(2))
 								{
 									familyParameter = familyManager.get_Parameter("边框模板高度");
 									if (familyParameter != null)
 									{
-										double value8 = AssistFunc.mmToFeet(Convert.ToDouble(item6.Value));
-										familyManager.Set(familyParameter, value8);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item6.Key.Equals(3))
+								else if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材宽度");
 									if (familyParameter != null)
 									{
-										double value9 = AssistFunc.mmToFeet(Convert.ToDouble(item6.Value));
-										familyManager.Set(familyParameter, value9);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item6.Key.Equals(4))
+								else if (item.Key.Equals(4))
 								{
 									familyParameter = familyManager.get_Parameter("边框模板宽度");
 									if (familyParameter != null)
 									{
-										double value10 = AssistFunc.mmToFeet(Convert.ToDouble(item6.Value));
-										familyManager.Set(familyParameter, value10);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
 							break;
 						case "转玻璃压顶型材":
-							foreach (KeyValuePair<int, string> item10 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item10.Key.Equals(2))
+								if (item.Key.Equals(2))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材高度");
 									if (familyParameter != null)
 									{
-										double value18 = AssistFunc.mmToFeet(Convert.ToDouble(item10.Value));
-										familyManager.Set(familyParameter, value18);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								else if (item10.Key.Equals(3))
+								else if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("边框模板高度");
 									if (familyParameter != null)
 									{
-										double value19 = AssistFunc.mmToFeet(Convert.ToDouble(item10.Value));
-										familyManager.Set(familyParameter, value19);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
 							break;
 						case "中庭型材-倾斜墙顶面滑道":
-							foreach (KeyValuePair<int, string> item3 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item3.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材高度");
 									if (familyParameter != null)
 									{
-										double value5 = AssistFunc.mmToFeet(Convert.ToDouble(item3.Value));
-										familyManager.Set(familyParameter, value5);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 								familyParameter = familyManager.get_Parameter("边框模板角度");
@@ -343,57 +323,52 @@ namespace RoofComponents
 							}
 							break;
 						case "主体型材-欧式矩形口压顶":
-							foreach (KeyValuePair<int, string> item7 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item7.Key.Equals(1))
+								if (item.Key.Equals(1))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材宽度");
 									if (familyParameter != null)
 									{
-										double value11 = AssistFunc.mmToFeet(Convert.ToDouble(item7.Value));
-										familyManager.Set(familyParameter, value11);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								if (item7.Key.Equals(2))
+								if (item.Key.Equals(2))
 								{
 									familyParameter = familyManager.get_Parameter("滑道高度");
 									if (familyParameter != null)
 									{
-										double value20 = AssistFunc.mmToFeet(Convert.ToDouble(item7.Value));
-										familyManager.Set(familyParameter, value20);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								if (item7.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("中庭型材高度");
 									if (familyParameter != null)
 									{
-										double value21 = AssistFunc.mmToFeet(Convert.ToDouble(item7.Value));
-										familyManager.Set(familyParameter, value21);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								if (item7.Key.Equals(4))
+								if (item.Key.Equals(4))
 								{
 									familyParameter = familyManager.get_Parameter("PARAMETER_4");
 									if (familyParameter != null)
 									{
-										double value22 = AssistFunc.mmToFeet(Convert.ToDouble(item7.Value));
-										familyManager.Set(familyParameter, value22);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								if (item7.Key.Equals(5))
+								if (item.Key.Equals(5))
 								{
 									familyParameter = familyManager.get_Parameter("边框模板角度");
 									if (familyParameter != null)
 									{
-										double value12 = Convert.ToDouble(item7.Value) / 180.0 * Math.PI;
-										familyManager.Set(familyParameter, value12);
+										familyManager.Set(familyParameter, Convert.ToDouble(item.Value) / 180.0 * Math.PI);
 									}
 								}
 							}
 							break;
 						case "主体型材-斜滑道转矩形口压顶":
-							if (s.Name.Contains("左口"))
+							if (roof.Name.Contains("左口"))
 							{
 								familyParameter = familyManager.get_Parameter("屋面厚度");
 								if (familyParameter != null && !Geometry.IsEqual(dRoofThickness, 0.0))
@@ -401,38 +376,35 @@ namespace RoofComponents
 									familyManager.Set(familyParameter, dRoofThickness);
 								}
 							}
-							foreach (KeyValuePair<int, string> item8 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item8.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("链条型材高度");
 									if (familyParameter != null)
 									{
-										double value13 = AssistFunc.mmToFeet(Convert.ToDouble(item8.Value));
-										familyManager.Set(familyParameter, value13);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
 							break;
 						case "无横梁无胶合板坡屋面":
-							foreach (KeyValuePair<int, string> item9 in dic)
+							foreach (KeyValuePair<int, string> item in dicControlVal)
 							{
-								if (item9.Key.Equals(2))
+								if (item.Key.Equals(2))
 								{
 									familyParameter = familyManager.get_Parameter("龙骨宽度");
 									if (familyParameter != null)
 									{
-										double value14 = AssistFunc.mmToFeet(Convert.ToDouble(item9.Value));
-										familyManager.Set(familyParameter, value14);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
-								if (item9.Key.Equals(3))
+								if (item.Key.Equals(3))
 								{
 									familyParameter = familyManager.get_Parameter("龙骨间距");
 									if (familyParameter != null)
 									{
-										double value15 = AssistFunc.mmToFeet(Convert.ToDouble(item9.Value));
-										familyManager.Set(familyParameter, value15);
+										familyManager.Set(familyParameter, AssistFunc.mmToFeet(Convert.ToDouble(item.Value)));
 									}
 								}
 							}
@@ -457,7 +429,6 @@ namespace RoofComponents
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static FamilySymbol GetFamilySymbol(Document doc, string strFamilyName, out Family family)
 		{
 			Transaction transaction = new Transaction(doc, "Transaction");
@@ -492,7 +463,6 @@ namespace RoofComponents
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static FamilySymbol FindFamilySymbol(Document doc, string strFamilyName, out Family family)
 		{
 			Family family2 = null;
@@ -512,7 +482,6 @@ namespace RoofComponents
 			return familySymbol;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool LoadFamily(Document doc, string strFamilyName, out Family family)
 		{
 			Transaction transaction = new Transaction(doc, "Transaction");
@@ -521,7 +490,7 @@ namespace RoofComponents
 				string path = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), "BIMRoofs", strFamilyName + ".rfa");
 				if (!File.Exists(path))
 				{
-					HYMessageBox.Show(Resources.ResourceStore.GetString("MissingComponents", Resources.Culture));
+					HYMessageBox.Show(Resources.ResourceManager.GetString("MissingComponents", Resources.Culture));
 					family = null;
 					return false;
 				}
