@@ -106,14 +106,14 @@ namespace RoofComponents
         {
             if (elem.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Walls)
             {
-                Curve loca1 = ((elem as Wall)?.Location as LocationCurve)?.Curve;
-                if (!(loca1 is Line))
+                Curve curve = ((elem as Wall)?.Location as LocationCurve)?.Curve;
+                if (!(curve is Line))
                 {
                     return false;
                 }
                 if (m_line != null)
                 {
-                    if (Geometry.IsParallel(m_line.Direction, (loca1 as Line).Direction))
+                    if (Geometry.IsParallel(m_line.Direction, (curve as Line).Direction))
                     {
                         return true;
                     }
